@@ -2,8 +2,8 @@
  * Keeps three pipe organs in step with the main platform's machine. Each frame Update reads
  * MachineIsActive. When the machine starts, Spin components are enabled on bronze, then silver,
  * then gold, one second apart. When it stops, they are disabled in reverse order. pipeOrganActive
- * makes each change start only one coroutine. SetActiveObject walks each organ's hierarchy to find
- * the Spin components.
+ * makes each change start only one coroutine, and it stops the one before. SetActiveObject walks
+ * each organ's hierarchy to find the Spin components.
  */
 using UnityEngine;
 using System.Collections;
@@ -41,6 +41,7 @@ public class ActivatePipeOrgan : MonoBehaviour {
     /// </summary>
     void SetActiveGradual(bool active, float delay)
     {
+        StopAllCoroutines();
         if(active) {
             StartCoroutine(startGears(active,delay));    
         }

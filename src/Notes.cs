@@ -1,8 +1,8 @@
 /*
  * MultiDimList wraps a float list so that a list of lists can be serialized and edited in Unity. A
  * Note holds two such lists and a collected flag. When the player touches it, it snaps to its
- * ghost note's pose, destroys the ghost, and asks the NoteManager on it or an ancestor to resend
- * the lists to Pd.
+ * ghost note's pose and destroys the ghost (the first time only), and asks the NoteManager on it
+ * or an ancestor to resend the lists to Pd.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -44,9 +44,11 @@ public sealed class Note : MonoBehaviour {
     void OnTriggerEnter(Collider collider) {
         if(collider.tag == "Player") {
             collected = true;
-            gameObject.transform.position = ghostNote.transform.position;
-            gameObject.transform.rotation = ghostNote.transform.rotation;
-            Destroy(ghostNote);
+            if(ghostNote) {
+                gameObject.transform.position = ghostNote.transform.position;
+                gameObject.transform.rotation = ghostNote.transform.rotation;
+                Destroy(ghostNote);
+            }
             // GetComponentInParent searches this object and its ancestors, so a NoteManager must
             // be found there.
             GetComponentInParent<NoteManager>().SendListsToPd();

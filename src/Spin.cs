@@ -22,7 +22,7 @@ public class Spin : MonoBehaviour
     {
         if (presetRotation == Vector3.zero)
         {
-            this.transform.localRotation = Quaternion.Euler(this.transform.localRotation.x, rotation, this.transform.localRotation.z);
+            this.transform.localRotation = Quaternion.Euler(this.transform.localRotation.eulerAngles.x, rotation, this.transform.localRotation.eulerAngles.z);
 
 
         }

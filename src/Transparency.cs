@@ -8,7 +8,7 @@ public class Transparency : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Color transparency = new Color(1f, 1f, 1f, 25);
+        Color transparency = new Color(1f, 1f, 1f, 25 / 255f);
         GetComponent<MeshRenderer>().material.color = transparency;
     }
 }

@@ -109,6 +109,9 @@ public class JobTests : Play
 
         list = List(Do("enter Note1"), "channel2");
         Assert.Equal(new float[] { 1, 13, 2, 2, 1, 13, 13, 13, 13, 13, 1, 1, 3, 3, 1 }, list.Take(15));
+
+        // Touching a collected piece again, its ghost gone, sends the lists again.
+        Assert.Equal(list, List(Do("exit Note1", "enter Note1"), "channel2"));
     }
 
     [Fact]
@@ -155,13 +158,18 @@ public class JobTests : Play
         var turned = Find("Obstacle").rotation.eulerAngles.y;
         Do("wait 0.2");
         Assert.Equal(turned + 10, Find("Obstacle").rotation.eulerAngles.y, 2);
+        // A tilt of its own is kept while it turns.
+        Find("Obstacle").localRotation = Quaternion.Euler(30, 0, 20);
+        Do("wait 0.2");
+        Assert.Equal(30, Find("Obstacle").rotation.eulerAngles.x, 2);
+        Assert.Equal(20, Find("Obstacle").rotation.eulerAngles.z, 2);
 
         var material = Find("Note1").GetComponent<MeshRenderer>().material;
         Do("wait 4.7");
         Assert.InRange(material.mainTextureScale.x, 5.8f, 6);
         Do("wait 0.5");
         Assert.InRange(material.mainTextureScale.x, 5.4f, 5.8f);
-        Assert.Equal(new Color(1, 1, 1, 25), Find("Ghost1").GetComponent<MeshRenderer>().material.color);
+        Assert.Equal(new Color(1, 1, 1, 25 / 255f), Find("Ghost1").GetComponent<MeshRenderer>().material.color);
     }
 
     [Fact]

@@ -32,7 +32,7 @@ namespace UnityEngine
         }
 
         static IEnumerable<GameObject> Hierarchy(GameObject root) =>
-            root.transform.children.SelectMany(child => Hierarchy(child.gameObject)).Prepend(root);
+            root.own.children.SelectMany(child => Hierarchy(child.gameObject)).Prepend(root);
 
         public static void RunFrame()
         {
@@ -50,8 +50,8 @@ namespace UnityEngine
             Resume(true);
             foreach (var go in destroyQueue.ToList())
             {
+                go.own.parent?.children.Remove(go.own);
                 foreach (var part in Hierarchy(go).ToList()) Remove(part);
-                go.transform.parent?.children.Remove(go.transform);
             }
             destroyQueue.Clear();
         }
@@ -149,6 +149,8 @@ namespace UnityEngine
             double delay = routine.Current switch { WaitForSeconds wait => wait.seconds, WaitForEndOfFrame => 0, _ => 0.001 };
             waiting.Add((owner, routine, Time.elapsed + delay, routine.Current is WaitForEndOfFrame));
         }
+
+        internal static void Stop(MonoBehaviour owner) => waiting.RemoveAll(entry => entry.owner == owner);
 
         static void Resume(bool endOfFrame)
         {

@@ -77,11 +77,16 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = new Transform { gameObject = this };
+            own = new Transform { gameObject = this };
             Engine.objects.Add(this);
         }
 
-        public Transform transform { get; }
+        internal readonly Transform own;
+
+        /// <summary>
+        /// As in the engine, a destroyed object's transform can't be had.
+        /// </summary>
+        public Transform transform => destroyed ? throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.") : own;
 
         public bool activeSelf { get; internal set; } = true;
 
@@ -179,5 +184,12 @@ namespace UnityEngine
         /// Runs the routine up to its first yield now, and on from there as Engine's frames go by.
         /// </summary>
         public void StartCoroutine(IEnumerator routine) => Engine.Advance(this, routine);
+
+        public void StopAllCoroutines() => Engine.Stop(this);
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 }
