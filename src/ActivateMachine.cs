@@ -38,11 +38,11 @@ public class ActivateMachine : MonoBehaviour {
 			StartCoroutine(startMachine(true));
             player.GetComponent<BallController>().playing = false;
             noteManager.GetComponent<NoteManager>().SendListsToPd();
-            StartCoroutine(startBorelo());
+            StartCoroutine(sendDelayedBang());
 		}
 	}
 
-    IEnumerator startBorelo() {
+    IEnumerator sendDelayedBang() {
         yield return new WaitForSeconds(0.75f);
         LibPD.SendBang("bang");
     }
