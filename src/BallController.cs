@@ -26,7 +26,7 @@ public class BallController : MonoBehaviour
     private float pitch;
     private float minPitch = 0.75f;
     private float maxPitch = 2f;
-    private float pitchVolume = 1.25f;
+    private float pitchRange = 1.25f;
     private RaycastHit hit;
     private bool grounded;
     private float mousePos;
@@ -110,12 +110,12 @@ public class BallController : MonoBehaviour
     /// </summary>
     void calculatePitch()
     {
-        float max = 0;
-        float volume = 0;
+        float speedPercent = 0;
+        float pitchOffset = 0;
         velocityMag = rigidbody.velocity.magnitude;
-        max = velocityMag * 100 / maxInputVelocity;
-        volume = max * pitchVolume / 100;
-        pitch = minPitch + volume;
+        speedPercent = velocityMag * 100 / maxInputVelocity;
+        pitchOffset = speedPercent * pitchRange / 100;
+        pitch = minPitch + pitchOffset;
         if (pitch > maxPitch)
         {
             pitch = maxPitch;
@@ -179,19 +179,19 @@ public class BallController : MonoBehaviour
     /// <summary>
     /// Parenting makes the ball move with the obstacle's transform.
     /// </summary>
-    void OnCollisionEnter(Collision collider)
+    void OnCollisionEnter(Collision collision)
     {
         collided = true;
-        if (collider.gameObject.tag == "Obstacle")
+        if (collision.gameObject.tag == "Obstacle")
         {
-            transform.parent = collider.transform;
+            transform.parent = collision.transform;
         }
     }
 
-    void OnCollisionExit(Collision collider)
+    void OnCollisionExit(Collision collision)
     {
         collided = false;
-        if (collider.gameObject.tag == "Obstacle")
+        if (collision.gameObject.tag == "Obstacle")
         {
             StartCoroutine(UnchildObstacle());
         }
@@ -224,7 +224,7 @@ public class BallController : MonoBehaviour
         // Left Control brakes only the horizontal components; vertical velocity is untouched.
         if (Input.GetKey(KeyCode.LeftControl))
         {
-            rigidbody.velocity = new Vector3(Break(rigidbody.velocity.x), rigidbody.velocity.y, Break(rigidbody.velocity.z));
+            rigidbody.velocity = new Vector3(Brake(rigidbody.velocity.x), rigidbody.velocity.y, Brake(rigidbody.velocity.z));
         }
         else
         {
@@ -236,7 +236,7 @@ public class BallController : MonoBehaviour
     }
 
     // Computing velocity drop
-    float Break(float _vel)
+    float Brake(float _vel)
     {
         // Speeds above 1 shrink by one-thirtieth per physics step (6 becomes 5.8); any magnitude
         // between 0 and 1, including exactly 1, snaps straight to 0.
