@@ -73,7 +73,7 @@ public class BallController : MonoBehaviour
         if (Input.GetKey(KeyCode.LeftShift) && Input.GetKey(KeyCode.R))
         {
             transform.position = initialPos;
-            transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
+            transform.rotation = Quaternion.identity;
         }
     }
 
@@ -147,7 +147,7 @@ public class BallController : MonoBehaviour
         {
             // Fixed overview pose used once playing is off.
             camera.transform.position = new Vector3(9.83f, 10.08f, 5.49f);
-            camera.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
+            camera.transform.rotation = Quaternion.identity;
         }
     }
 
@@ -230,7 +230,7 @@ public class BallController : MonoBehaviour
         {
             if (rigidbody.velocity.magnitude < maxInputVelocity)
             {
-                rigidbody.AddForce((MoveInput * speed));
+                rigidbody.AddForce(MoveInput * speed);
             }
         }
     }
