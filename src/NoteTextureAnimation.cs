@@ -9,8 +9,8 @@ public class NoteTextureAnimation : MonoBehaviour
 
 
     private Material mat;
-    private float offsetX = 1;
-    private float offsetY = 1;
+    private float tilingX = 1;
+    private float tilingY = 1;
     private float speed = 1f;
 
     // Start is called before the first frame update
@@ -22,17 +22,17 @@ public class NoteTextureAnimation : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        mat.mainTextureScale = new Vector2(offsetX, offsetY);
-        // The step is scaled by frame time, and speed flips sign once offsetX passes 1 or 6, so
+        mat.mainTextureScale = new Vector2(tilingX, tilingY);
+        // The step is scaled by frame time, and speed flips sign once tilingX passes 1 or 6, so
         // the tiling bounces within roughly that range.
-        offsetX = offsetX + speed * Time.deltaTime;
+        tilingX = tilingX + speed * Time.deltaTime;
 
-        if (offsetX < 1)
+        if (tilingX < 1)
         {
             speed = speed * -1;
         }
 
-        if (offsetX > 6)
+        if (tilingX > 6)
         {
             speed = speed * -1;
         }
